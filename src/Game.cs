@@ -158,7 +158,7 @@ public class Game : MScene {
         if (complete)
         {
             MApplication.instance.profile.setStars(MApplication.instance.currentLevel, stars);
-            MApplication.instance.profile.levels = MApplication.instance.currentLevel + 1;
+            MApplication.instance.profile.levels = MApplication.instance.currentLevel + 2;
         }
     }
 	// Update is called once per frame

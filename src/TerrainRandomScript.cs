@@ -32,10 +32,8 @@ public class TerrainRandomScript : MonoBehaviour {
         tmp.FixSides = true;
         tmp.LeftFixedPoint = 25f;
         tmp.CapTextureTiling = tmp.Width;
-        // This creates the mesh first and then randomises it; TerrainScript does these in the
-        // opposite order.
-        tmp.CreateTerrain();
         tmp.RandomizeTerrain();
+        tmp.CreateTerrain();
 
         Vector3 startPos = GameObject.Find("startTerrain").transform.position;
         TerrainEditor2D startTmp = GameObject.Find("startTerrain").GetComponent<TerrainEditor2D>();
