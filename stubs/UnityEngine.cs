@@ -170,7 +170,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public bool isPlaying;
-        public void Play() { isPlaying = true; }
+        public void Play() { isPlaying = true; Debug.Log("sound played: " + name); }
     }
 
     public class Camera : Behaviour
