@@ -51,7 +51,6 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
         internal Object Copy() { return (Object)MemberwiseClone(); }
-        public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone((GameObject)original, position); }
         public static void Destroy(Object obj) { Engine.doomed.Add((GameObject)obj); }
     }
@@ -107,10 +106,7 @@ namespace UnityEngine
         public Renderer renderer { get { return gameObject.renderer; } }
         public Collider2D collider2D { get { return gameObject.collider2D; } }
         public Rigidbody2D rigidbody2D { get { return gameObject.rigidbody2D; } }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
     }
 
     public class Transform : Component
