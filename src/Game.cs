@@ -44,13 +44,13 @@ public class Game : MScene {
         {
             Vector3 terrPos = new Vector3(-25, -25, 0);
             terrPos.x += i * 50;
-            Instantiate(arrTerrain[lastTerrainIndex], terrPos, new Quaternion(0, 0, 0, 0));
+            Instantiate(arrTerrain[lastTerrainIndex], terrPos, Quaternion.identity);
             // Fuel is placed after every third piece, 50 units further on at y = 1.
             if (i%3 == 2)
             {
                 terrPos.x += 50;
                 terrPos.y = 1;
-                Instantiate(toplivo, terrPos, new Quaternion(0, 0, 0, 0));
+                Instantiate(toplivo, terrPos, Quaternion.identity);
             }
             int tmpTerrainIndex = UnityEngine.Random.Range(0, arrTerrain.Length);
             // Two pieces in a row are never the same. A single-entry terrain array would loop
@@ -64,7 +64,7 @@ public class Game : MScene {
 
         // The finish goes right after the last piece, at x = -25 + (level + 5) * 50.
         Vector3 finishpos = new Vector3(-25 + (MApplication.instance.currentLevel + 5) * 50,-25,0);
-        Instantiate(finishTerrain, finishpos, new Quaternion(0, 0, 0, 0));
+        Instantiate(finishTerrain, finishpos, Quaternion.identity);
         // The bonus count is delayed 0.02 seconds so it includes bonuses made by the new pieces.
         Invoke("kostyl", 0.02f);
         // The interstitial is only shown for results that come at least 15 seconds into play.
@@ -94,6 +94,7 @@ public class Game : MScene {
     }
     public void HidePause()
     {
+        getButton("PauseBtn").collider2D.enabled = true;
         MApplication.instance.pause = false;
         pause.active = false;
     }
@@ -153,12 +154,12 @@ public class Game : MScene {
             stars = 0;
         }
         ShowFinish(Localization.getText(complete ? "win" : "lose"), stars, complete);
-        // On a win, the stars are saved and the next level is unlocked. The levels count is set,
-        // not raised, so replaying an early level lowers it.
+        // On a win, the stars are saved and the next level is unlocked. The levels count is only
+        // raised, so replaying an early level keeps it.
         if (complete)
         {
             MApplication.instance.profile.setStars(MApplication.instance.currentLevel, stars);
-            MApplication.instance.profile.levels = MApplication.instance.currentLevel + 2;
+            MApplication.instance.profile.levels = Math.Max(MApplication.instance.profile.levels, MApplication.instance.currentLevel + 2);
         }
     }
 	// Update is called once per frame

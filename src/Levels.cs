@@ -104,8 +104,7 @@ public class Levels : MScene {
                 GameObject gameObj = btns[i*cols + j];
                 MButton cell = gameObj.GetComponent(typeof(MButton)) as MButton;
                 cell.x = MApplication.instance.worldViewArea.x + colWidth * (j + 0.5f);
-                // Unlike showBtns, this leaves out the 0.1 upward shift.
-                cell.y = MApplication.instance.worldViewArea.yMax - topSide - rawHeight * (i + 0.5f);
+                cell.y = MApplication.instance.worldViewArea.yMax - topSide - rawHeight * (i + 0.5f) + 0.1f;
             }
         }
     }

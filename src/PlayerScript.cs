@@ -118,7 +118,7 @@ public class PlayerScript : MonoBehaviour {
     {
         Vector3 pos = activeObj.transform.position;
         pos.z = -2;
-        GameObject exp = Instantiate(vsplesk, pos, new Quaternion(0, 0, 0, 0)) as GameObject;
+        GameObject exp = Instantiate(vsplesk, pos, Quaternion.identity) as GameObject;
         exp.GetComponent<MyCfxScrip>().play();
         die();
     }
@@ -137,7 +137,7 @@ public class PlayerScript : MonoBehaviour {
             {
                 Vector3 pos = activeObj.transform.position;
                 pos.z = -2;
-                GameObject exp = Instantiate(boom, pos, new Quaternion(0, 0, 0, 0)) as GameObject;
+                GameObject exp = Instantiate(boom, pos, Quaternion.identity) as GameObject;
                 exp.GetComponent<MyCfxScrip>().play();
                 hpSlider.value = 0;
                 die();

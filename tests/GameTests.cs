@@ -85,6 +85,8 @@ public class GameTests
         Engine.Tap(Obj("PauseResume"));
         Assert.Equal(1, Time.timeScale);
         Assert.True(Engine.Tap(Obj("PauseBtn")));
+        Engine.Frame(() => Get<Game>("MainCamera").HidePause());
+        Assert.True(Engine.Tap(Obj("PauseBtn")));
         Engine.Tap(Obj("PauseMenu"));
         Assert.Equal("Menu", Application.loadedLevelName);
         Assert.Equal(1, Time.timeScale);
@@ -223,7 +225,7 @@ public class GameTests
         Assert.Equal(5, Profile.levels);
         Level(0);
         Win(0);
-        Assert.Equal(2, Profile.levels);
+        Assert.Equal(5, Profile.levels);
     }
 
     [Fact]
@@ -277,6 +279,6 @@ public class GameTests
         var view = MApplication.instance.worldViewArea;
         var tile = Get<MButton>("Tile(Clone)");
         Assert.Equal(view.x + view.width / 8, tile.x, 3);
-        Assert.Equal(view.yMax - 1.1f - (view.height - 1.1f) / 8, tile.y, 3);
+        Assert.Equal(view.yMax - 1.1f - (view.height - 1.1f) / 8 + 0.1f, tile.y, 3);
     }
 }
