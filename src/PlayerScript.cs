@@ -10,7 +10,7 @@ public class PlayerScript : MonoBehaviour {
     /// State values double as indexes into conteiners for car (0) and robot (1); the plane uses
     /// index 2.
     /// </summary>
-    public const int CAR_SRATE = 0;
+    public const int CAR_STATE = 0;
     public const int ROBOT_STATE = 1;
     public const int ROBOTRUN_STATE = 2;
     public const int ROBOTJUMP_STATE = 3;
@@ -37,7 +37,7 @@ public class PlayerScript : MonoBehaviour {
         // Each transform button is disabled for 5 seconds after use.
         transformToRobot.onClick = delegate(MButton a)
         {
-            transofrmRobot();
+            transformRobot();
             transformToRobot.enableBtnOnSec(5);
         };
         transformToCar.onClick = delegate(MButton a)
@@ -55,8 +55,8 @@ public class PlayerScript : MonoBehaviour {
             jump();
         };
         JumpRobotBtn.enable = false;
-        activeObj = conteiners[0];
-        state = CAR_SRATE;
+        activeObj = conteiners[CAR_STATE];
+        state = CAR_STATE;
 	}
     /// <summary>
     /// Every container is hidden and then only the target is shown, so exactly one form is active
@@ -88,15 +88,15 @@ public class PlayerScript : MonoBehaviour {
         {
             i.SetActive(false);
         }
-        activeObj = conteiners[CAR_SRATE];
+        activeObj = conteiners[CAR_STATE];
         activeObj.SetActive(true);
         pos.y += 1.5f;
         activeObj.GetComponent<MSprite>().rotation = 0;
         activeObj.transform.position = pos;
-        state = CAR_SRATE;
+        state = CAR_STATE;
         JumpRobotBtn.enable = false;
     }
-    private void transofrmRobot()
+    private void transformRobot()
     {
         Vector3 pos = activeObj.transform.position;
         foreach (GameObject i in conteiners)
