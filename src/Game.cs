@@ -23,7 +23,7 @@ public class Game : MScene {
     {
         base.InitGui();
     }
-    public static void screenShoote()
+    public static void screenShot()
     {
         Debug.Log(Application.persistentDataPath + "/" + Screen.height.ToString() + "screen" + UnityEngine.Random.Range(0, 11111).ToString() + ".png");
         Application.CaptureScreenshot(Application.persistentDataPath + "/" + Screen.height.ToString() + "screen" + UnityEngine.Random.Range(0, 11111).ToString() + ".png");
@@ -66,7 +66,7 @@ public class Game : MScene {
         Vector3 finishpos = new Vector3(-25 + (MApplication.instance.currentLevel + 5) * 50,-25,0);
         Instantiate(finishTerrain, finishpos, Quaternion.identity);
         // The bonus count is delayed 0.02 seconds so it includes bonuses made by the new pieces.
-        Invoke("kostyl", 0.02f);
+        Invoke("countBonuses", 0.02f);
         // The interstitial is only shown for results that come at least 15 seconds into play.
         Invoke("showBannerAd",15);
 	}
@@ -74,7 +74,7 @@ public class Game : MScene {
     {
         flagShowBanner = true;
     }
-    void kostyl()
+    void countBonuses()
     {
         maxScore = GameObject.FindGameObjectsWithTag("Bonus").Length;
         recountScore(0);
@@ -168,7 +168,7 @@ public class Game : MScene {
         {
             if (Input.GetKeyDown(KeyCode.Space))
             {
-                screenShoote();
+                screenShot();
             }
             // The camera zooms out over time until its size reaches 5.2.
             if (Camera.main.orthographicSize < 5.2f)

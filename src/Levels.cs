@@ -84,7 +84,7 @@ public class Levels : MScene {
 
         // The template tile is destroyed once its copies exist, so showBtns can run only once.
         Destroy(tile);
-        Game.screenShoote();
+        Game.screenShot();
     }
     
 
