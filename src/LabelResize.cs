@@ -11,7 +11,7 @@ public class LabelResize : MonoBehaviour {
           if(size != GetComponent<MLabel>().text.Length){
             size = GetComponent<MLabel>().text.Length;
             var tmpPos = transform.position;
-            tmpPos.x = 0.15f*size + transform.parent.transform.position.x +0.6f;
+            tmpPos.x = 0.15f*size + transform.parent.position.x +0.6f;
             transform.position = tmpPos;
           }
 	}
@@ -19,12 +19,12 @@ public class LabelResize : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         var tmpPos = transform.position;
-        tmpPos.x = 0.15f*size + transform.parent.transform.position.x +0.6f;
+        tmpPos.x = 0.15f*size + transform.parent.position.x +0.6f;
           // The position is written only when the text length changes, so a moving parent alone
           // does not move the label.
           if(size != GetComponent<MLabel>().text.Length){
             size = GetComponent<MLabel>().text.Length;
-            tmpPos.x = 0.15f*size + transform.parent.transform.position.x +0.6f;
+            tmpPos.x = 0.15f*size + transform.parent.position.x +0.6f;
             transform.position = tmpPos;
           }
 	}

@@ -40,7 +40,7 @@ public class MPause : MonoBehaviour {
         {
             Application.LoadLevel("Game");
         };
-        label.GetComponent<tk2dTextMesh>().text = Localization.getText("pause");
+        label.text = Localization.getText("pause");
         back.renderer.sortingLayerName = "popup";
         label.renderer.sortingLayerName = back.renderer.sortingLayerName;
         // The label draws one step above the background on the same layer, so it is not hidden

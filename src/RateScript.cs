@@ -28,7 +28,7 @@ public class RateScript : MUIComponent {
         // At rating 5 the label changes to show the saved rating.
         if (MApplication.instance.profile.rating == 5)
         {
-            rateLabel.GetComponent<MLabel>().text = "Your Rating:";
+            rateLabel.text = "Your Rating:";
         }
         // Each star saves its rating and redraws by calling init again, which also reassigns these
         // handlers.
