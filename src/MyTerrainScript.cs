@@ -8,21 +8,19 @@ public class MyTerrainScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        var tmp = gameObject.GetComponent<TerrainEditor2D>();
+        var terrain = gameObject.GetComponent<TerrainEditor2D>();
         // A fixed 50 by 50 terrain, placed 25 units left so it is centred on x = 0.
-        tmp.Width = 50;
-        tmp.Height = 50;
-        tmp.RndHeight = 25f;
+        terrain.Width = 50;
+        terrain.Height = 50;
+        terrain.RndHeight = 25f;
         // The y offset -Height + RndHeight is -25, which lines its top up with the generated
         // hills.
-        gameObject.transform.position = new Vector3(-25, -tmp.Height + tmp.RndHeight, 0);
+        gameObject.transform.position = new Vector3(-25, -terrain.Height + terrain.RndHeight, 0);
             // Heights are randomised before the mesh and collider are built from them.
-            tmp.RandomizeTerrain();
-            tmp.CreateTerrain();
-            tmp.UpdateCollider();
+            terrain.RandomizeTerrain();
+            terrain.CreateTerrain();
+            terrain.UpdateCollider();
            
-            Vector2[] points = this.GetComponent<EdgeCollider2D>().points;
-
             collider2D.enabled = true;
 	}
 	// Update is called once per frame

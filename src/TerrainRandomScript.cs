@@ -17,37 +17,36 @@ public class TerrainRandomScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        var tmp = gameObject.GetComponent<TerrainEditor2D>();
+        var terrain = gameObject.GetComponent<TerrainEditor2D>();
         // The terrain grows by 100 per level: level 0 is 200 wide, level 3 is 500.
-        tmp.Width = 200 + MApplication.instance.currentLevel*100;
-        tmp.Height = 50;
-        tmp.RndAmplitude = 3.5f;
-        tmp.RndHeight = 25f;
-        tmp.RndHillsCount = 20 + MApplication.instance.currentLevel*10;
-        tmp.TextureSize = tmp.Width / 2;
+        terrain.Width = 200 + MApplication.instance.currentLevel*100;
+        terrain.Height = 50;
+        terrain.RndAmplitude = 3.5f;
+        terrain.RndHeight = 25f;
+        terrain.RndHillsCount = 20 + MApplication.instance.currentLevel*10;
+        terrain.TextureSize = terrain.Width / 2;
         // Materials cycle through four: the main one uses level % 4 + 1 and the cap one uses the
         // next. Level 3 gives 4 and 1.
-        tmp.MainMaterial = Resources.Load("MadTransporter/Material" + (MApplication.instance.currentLevel % 4 + 1).ToString(),typeof(Material)) as Material;
-        tmp.CapMaterial = Resources.Load("MadTransporter/Material" + ((MApplication.instance.currentLevel + 1) % 4 + 1).ToString(),typeof(Material)) as Material;
-        tmp.FixSides = true;
-        tmp.LeftFixedPoint = 25f;
-        tmp.CapTextureTiling = tmp.Width;
-        tmp.RandomizeTerrain();
-        tmp.CreateTerrain();
+        terrain.MainMaterial = Resources.Load("MadTransporter/Material" + (MApplication.instance.currentLevel % 4 + 1).ToString(),typeof(Material)) as Material;
+        terrain.CapMaterial = Resources.Load("MadTransporter/Material" + ((MApplication.instance.currentLevel + 1) % 4 + 1).ToString(),typeof(Material)) as Material;
+        terrain.FixSides = true;
+        terrain.LeftFixedPoint = 25f;
+        terrain.CapTextureTiling = terrain.Width;
+        terrain.RandomizeTerrain();
+        terrain.CreateTerrain();
 
         Vector3 startPos = GameObject.Find("startTerrain").transform.position;
-        TerrainEditor2D startTmp = GameObject.Find("startTerrain").GetComponent<TerrainEditor2D>();
         gameObject.transform.position = new Vector3(10, -25, startPos.z);
         dicorateRange = 20;
         
         // The collider is rebuilt after randomising so physics follows the new shape.
-        tmp.UpdateCollider();
+        terrain.UpdateCollider();
        
         Vector2[] points = this.GetComponent<EdgeCollider2D>().points;
 
         // The finish piece sits at the right end of the terrain, lowered by Height to match the
         // terrain's own offset.
-        finishTerrain.transform.position = new Vector3(transform.position.x + tmp.Width, tmp.RightFixedPoint - tmp.Height, transform.position.z);
+        finishTerrain.transform.position = new Vector3(transform.position.x + terrain.Width, terrain.RightFixedPoint - terrain.Height, transform.position.z);
 
         for (int i=1;i<points.Length;i++)
         {
