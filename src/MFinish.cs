@@ -46,10 +46,10 @@ public class MFinish : MonoBehaviour {
         replayBtn.renderer.sortingLayerName = "popup";
         MSprite currentBack = back.GetComponent(typeof(MSprite)) as MSprite;
         currentBack.scaleX = currentBack.scaleY = 1;
-        Vector3 pause_pos = transform.position;
-        pause_pos.x = 0;
-        pause_pos.y = 0;
-        transform.position = pause_pos;
+        Vector3 finish_pos = transform.position;
+        finish_pos.x = 0;
+        finish_pos.y = 0;
+        transform.position = finish_pos;
         currentBack.alpha = 0.5f;
 	}
     /// <summary>
